@@ -94,7 +94,9 @@ namespace QUABEMEX.LiveryTool.ApiClient.Connection
                 response = raw.CopyResponse<T>();
                 response.Request = request;
 
-                if (response.ErrorException == null)
+                // RestSharp sets ErrorException on every error status too, so those still get the
+                // ApiException below; transport failures keep their own exception.
+                if (response.ErrorException == null || response.StatusCode >= System.Net.HttpStatusCode.BadRequest)
                 {
                     // Any status of 400 or above is treated as an error, and its body is read as a
                     // ResponseBase for the message.
