@@ -71,9 +71,13 @@ namespace QUABEMEX.LiveryTool.ApiClient.Connection
             // a trailing slash.
             var url = string.Join("/", BaseUrlPrefix, baseUrl);
             // A new client is built per call, so token and prefix changes take effect on the next
-            // request.
-            var client = GetRestClient(url);
-            var raw = await client.ExecuteAsync(request);
+            // request; it is disposed once the response is read, releasing its connections.
+            RestResponse raw;
+            using (var client = GetRestClient(url))
+            {
+                raw = await client.ExecuteAsync(request);
+            }
+
             var response = Deserialize<T>(request, raw);
             if (response.ErrorException != null)
             {

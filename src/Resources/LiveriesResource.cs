@@ -47,7 +47,10 @@ namespace QUABEMEX.LiveryTool.ApiClient.Resources
             var request = Connection.CreateRequest(liveryFile.RemoteFileUrl);
             // Uses the client on BaseUrlPrefix without UrlPath, so relative file URLs resolve
             // against the root, and the response bypasses status checks and exceptions.
-            return await Connection.GetRestClient().DownloadDataAsync(request);
+            using (var client = Connection.GetRestClient())
+            {
+                return await client.DownloadDataAsync(request);
+            }
         }
     }
 }
