@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -36,9 +37,9 @@ namespace QUABEMEX.LiveryTool.ApiClient.Connection
                 throw new Exception("Could not find entry assembly.");
             }
 
-            var nameObj = entryAssembly.GetName();
-            var name = nameObj.Name;
-            var version = nameObj.Version.ToString();
+            var assemblyName = entryAssembly.GetName();
+            var name = assemblyName.Name;
+            var version = assemblyName.Version.ToString();
             var userAgent = name + "-" + version;
 
             var clientOptions = new RestClientOptions(baseUrl)
@@ -100,11 +101,11 @@ namespace QUABEMEX.LiveryTool.ApiClient.Connection
 
                 // RestSharp sets ErrorException on every error status too, so those still get the
                 // ApiException below; transport failures keep their own exception.
-                if (response.ErrorException == null || response.StatusCode >= System.Net.HttpStatusCode.BadRequest)
+                if (response.ErrorException == null || response.StatusCode >= HttpStatusCode.BadRequest)
                 {
                     // Any status of 400 or above is treated as an error, and its body is read as a
                     // ResponseBase for the message.
-                    if (response.StatusCode >= System.Net.HttpStatusCode.BadRequest)
+                    if (response.StatusCode >= HttpStatusCode.BadRequest)
                     {
                         var responseObj = JsonConvert.DeserializeObject<ResponseBase>(response.Content);
                         // The message is null when the error body is empty or has no "message"
