@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using QUABEMEX.LiveryTool.ApiClient.Connection;
 using QUABEMEX.LiveryTool.ApiClient.Models;
 
 namespace QUABEMEX.LiveryTool.ApiClient.Resources
